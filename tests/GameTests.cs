@@ -60,6 +60,14 @@ public class GameTests
 
     int Gatling { get { return player.Rounds("4Gatlinggun"); } }
 
+    /// <summary>
+    /// The ammo, score, kills, time and level labels of the next panel (0) or the replay panel (1).
+    /// </summary>
+    string[] Stats(int copy)
+    {
+        return new[] { gm.ammoLabels, gm.scoreLabels, gm.killLabels, gm.timeLabels, gm.levelLabels }.Select(l => l[copy].text).ToArray();
+    }
+
     internal static string Output(Action action)
     {
         TextWriter console = Console.Out;
@@ -158,8 +166,7 @@ public class GameTests
         Assert.False(gm.m_CompleteWavePanel.activeSelf);
         Assert.True(gm.m_NextPanel.activeSelf && gm.m_LogoMark.activeSelf);
         Assert.False(gm.m_OnGamePanel.activeSelf);
-        Assert.Equal(new[] { "Ammo: 980", "Score: 70", "Kills: 1", "Time: 2 s", "Level 1" },
-            new[] { gm.ammoLabels, gm.scoreLabels, gm.killLabels, gm.timeLabels, gm.levelLabels }.Select(l => l[0].text));
+        Assert.Equal(new[] { "Ammo: 980", "Score: 70", "Kills: 1", "Time: 2 s", "Level 1" }, Stats(0));
         Assert.Equal(2, GlobalSettingInfo.Level);
 
         GlobalSettingInfo.Level = 4;
@@ -217,8 +224,7 @@ public class GameTests
         Host.Wait(3.6f);
         Assert.False(gm.m_FailedPanel.activeSelf || gm.m_OnGamePanel.activeSelf);
         Assert.True(gm.m_ReplayPanel.activeSelf);
-        Assert.Equal(new[] { "Ammo: 980", "Score: 50", "Kills: 1", "Time: 2 s", "Level 2" },
-            new[] { gm.ammoLabels, gm.scoreLabels, gm.killLabels, gm.timeLabels, gm.levelLabels }.Select(l => l[1].text));
+        Assert.Equal(new[] { "Ammo: 980", "Score: 50", "Kills: 1", "Time: 2 s", "Level 2" }, Stats(1));
         Assert.True(player.paused);
         Assert.Equal(0, ScoreManager.instance.currentPoints);
     }
