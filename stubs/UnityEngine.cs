@@ -395,7 +395,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Live()
         {
-            return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.Behaviours()).Where(b => b.live).ToList();
+            return objects.SelectMany(go => go.Behaviours()).Where(b => b.live).ToList();
         }
 
         static void Each(string message)
