@@ -73,6 +73,8 @@ public class FallDown : MonoBehaviour {
 	}
 	
 	void Detonate () {
+		// A detonation on contact drops the one scheduled at seven seconds.
+		CancelInvoke ("Detonate");
 
 		// Caps the spin at one frame's deltaTime (about 0.017 at 60 fps), so a chopper nearly
 		// stops turning for the rest of its life.

@@ -11,7 +11,7 @@ public class SpinRotors : MonoBehaviour {
 		if(forwardPropellers != null){
 			foreach(Transform rotor in forwardPropellers){
 				if(rotor != null)
-					rotor.Rotate(propelAxis, Time.deltaTime * propellerRPM);
+					rotor.Rotate(propelAxis, Time.deltaTime * propellerRPM * 360 / 60);
 			}
 		}else{
 			// Update overwrites this next frame.

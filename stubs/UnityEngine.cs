@@ -285,6 +285,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Due(this, Engine.clock + time) { method = methodName });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(d => d.target == this && d.method == methodName);
+        }
+
         /// <summary>
         /// Runs the routine to its first yield at once.
         /// </summary>

@@ -75,7 +75,7 @@ public class AircraftTests
         SpinRotors rotors = Make("Plane").AddComponent<SpinRotors>();
         rotors.forwardPropellers = new[] { propeller.transform };
         rotors.rotorAxis = SpinRotors.RotorAxis.Upward;
-        rotors.propellerRPM = 90;
+        rotors.propellerRPM = 15;
         Host.Wait(1);
         Near(Vector3.right, propeller.transform.forward);
         rotors.rotorAxis = SpinRotors.RotorAxis.None;
@@ -129,6 +129,15 @@ public class AircraftTests
         Assert.True(chopper.gameObject);
         Host.Wait(0.2f);
         Assert.False(chopper.gameObject);
+
+        FallDown late = Wreck(FallDown.TypeOfPlane.Chopper);
+        late.m_ExplosionSoundFx = new AudioClip { length = 3 };
+        Host.Wait(6.5f);
+        Collide(late, "Water");
+        GameObject.FindWithTag("Respawn").tag = "Untagged";
+        Host.Wait(0.6f);
+        Assert.True(late.gameObject);
+        Assert.Null(GameObject.FindWithTag("Respawn"));
     }
 
     [Fact]
