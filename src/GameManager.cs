@@ -41,19 +41,19 @@ public static class GlobalSettingInfo
         set { pause = value; }
     }
 
-    public static int currentWave;
+    public static int level;
     public static int Level
     {
         get
         {
             // Highest unlocked level, saved in PlayerPrefs and defaulting to 1 on a fresh install.
-            // Every read refreshes currentWave from storage.
-            currentWave = PlayerPrefs.GetInt("SubmarineDefender", 1);
-            return currentWave;
+            // Every read refreshes level from storage.
+            level = PlayerPrefs.GetInt("SubmarineDefender", 1);
+            return level;
         }
         set
         {
-            currentWave = value;
+            level = value;
             // Persists immediately, so the unlock survives quitting the app.
             PlayerPrefs.SetInt("SubmarineDefender", value);
         }
