@@ -9,7 +9,7 @@ public class BombScript : MonoBehaviour {
     void Start () {
         if (doBomb)
         {
-            GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
         }
     }
 	

@@ -83,7 +83,7 @@ public class FallDown : MonoBehaviour {
 		gameObject.GetComponent<Collider>().enabled = false;
 		if(explosion != null)
 		{
-			Transform go = Instantiate(explosion, transform.position, transform.rotation) as Transform;
+			Transform go = Instantiate(explosion, transform.position, transform.rotation);
 			Destroy(go.gameObject, 1.0f);
 		}
 		
